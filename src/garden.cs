@@ -5,10 +5,32 @@ using System.Collections;
 
 
 public partial class garden:MonoBehaviour{
+public string url="http://203.0.113.10/gar/gar.php";
+public float sw,sh,bv,fv,wt,wt2,sun,amb,vol,okx,oky,moux,mouy,mxf,mzf,backx,backz,newPos,backDist,lt,vy;
+public int mx,mz,mx2,mz2,flt,fll,sel,d,d2,done,can,key,tch,fin,mn,mn2,pay,sv,dn,unl,que,ini,tes,deb,demo,jp,idc,pn,max,lv,xp,gp,pp,gp2,pp2,r4,r6,fs,fe,ff,yy,ys,gy,by;
+public string s="",fig="",id="",la="",gst="",lo2="",ver="",err="",msd="",lab="",inp="",al="";
+public int[,] m,ag,di;
+public float[,] ft;
+public string[,] lo;
+public float[] kt;
+public int[] ky,il,lk,nl,fo,qu,vx,vz;
+public string[] enam,fnam,inv,fid;
+public UnityScript.Lang.Array quee,quej;
+public Transform[] fl;
+public Transform blue,red;
+public Texture2D[] ic;
+public Texture2D tit,box,gold,gem,yes,rot,no,ar1,arf,barg,barb,waku16,whi,grey,@lock;
+public GUISkin skin,skin2;
+public AudioSource bgm1,forest,qfin,water,coin3;
+public ParticleSystem bee,par1,par2,par3,par4;
+public GameObject rain,raind,light1,look,target;
+public bool query;
+public iPhoneKeyboard keyboard;
+public RaycastHit hit,mov;
+public Vector3 start,lastMousePosition;
 
 
 public virtual IEnumerator https(int adgp){
-string  url ="http://203.0.113.10/gar/gar.php";
 
 WWWForm form = new WWWForm();
 form.AddField( "id", SystemInfo.deviceUniqueIdentifier );
@@ -21,6 +43,81 @@ print(s);
 gp=tka("gp");
 pp=tka("pp");
 
+}
+
+public virtual IEnumerator load(string q){
+WWWForm form = new WWWForm();
+form.AddField( "id", SystemInfo.deviceUniqueIdentifier );
+
+WWW w = new WWW(url+"?"+q , form);
+yield return w;
+s=w.text;
+ver=String.Empty;
+var e=tks();
+if(e!=String.Empty) err=e;
+id=tks();
+idc=tk();
+var n=tk();
+for(var i=0;i<10;i++) inv[i]=String.Empty;
+for(var i=0;i<n;i++){ e=tks(); if(i<10) inv[i]=e; }
+n=tk();
+for(var i=0;i<100;i++) fid[i]=String.Empty;
+for(var i=0;i<n;i++){ e=tks(); if(i<100) fid[i]=e; }
+if(q.IndexOf("ini")>=0){
+	gst=tks();
+	gp=tk();
+	pp=tk();
+	xp=tk();
+	lv=tk();
+	max=tk();
+	wt=tk();
+	for(var i=1;i<=6;i++) qu[i]=tk();
+	for(var i=0;i<lk.Length;i++) lk[i]=0;
+	n=tk();
+	for(var i=0;i<n;i++) lk[tk()]=1;
+	n=tk();
+	ini=1;
+	for(var i=0;i<n;i++){
+		mx=tk();
+		mz=tk();
+		flt=tk();
+		m[mx+20,mz+20]=flt;
+		ag[mx+20,mz+20]=tk();
+		di[mx+20,mz+20]=tk();
+		lo[mx+20,mz+20]=tks();
+		ft[mx+20,mz+20]=Time.time+kt[flt]*36;
+		place();
+	}
+	ini=0;
+	flt=0;
+	clear();
+	put();
+}
+//レベルアップ
+while(lv<nl.Length-1 && xp>=nl[lv]) lv++;
+for(var i=0;i<il.Length;i++) if(il[i]<=lv) lk[i]=1;
+}
+
+public virtual IEnumerator save(){
+WWWForm form = new WWWForm();
+form.AddField( "id", SystemInfo.deviceUniqueIdentifier );
+form.AddField( "gp", gp );
+form.AddField( "pp", pp );
+form.AddField( "xp", xp );
+form.AddField( "lv", lv );
+form.AddField( "max", max );
+var g=String.Empty;
+for(var i=1;i<=6;i++) g+=qu[i]+"_";
+form.AddField( "qu", g );
+g=String.Empty;
+for(var i=0;i<lk.Length;i++) if(lk[i]>0) g+=i+"_";
+form.AddField( "lk", g );
+g=String.Empty;
+for(var x=0;x<=40;x++) for(var z=0;z<=40;z++) if(m[x,z]>0 && m[x,z]!=500) g+=(x-20)+"_"+(z-20)+"_"+m[x,z]+"_"+ag[x,z]+"_"+di[x,z]+"_"+lo[x,z]+"_";
+form.AddField( "gd", g );
+
+WWW w = new WWW(url+"?sv=1" , form);
+yield return w;
 }
 
 public virtual object format(int s3){
@@ -501,4 +598,147 @@ public virtual void fwd(int b){
 			can=0;
 		}else if(m[mx+20,mz+20]>0) can=0;
 }
+
+//枠の外をふさぐ
+public virtual void put(){
+	for(var x=-20;x<=20;x++) for(var z=-20;z<=20;z++){
+		if(Mathf.Abs(x)>max || Mathf.Abs(z)>max){
+			m[x+20,z+20]=500;
+			Instantiate(fl[500],new Vector3(x,0,z),fl[500].transform.rotation);
+		}else if(m[x+20,z+20]==500) m[x+20,z+20]=0;
+	}
+}
+
+public virtual void Start(){
+jp=Application.systemLanguage==SystemLanguage.Japanese?1:0;
+la=jp!=0?"ja":"en";
+pre=new UnityScript.Lang.Array();
+enam=new string[540];
+fnam=new string[540];
+kt=new float[540];
+ky=new int[540];
+il=new int[540];
+lk=new int[540];
+for(var i=0;i<540;i++) pre.Add(String.Empty);
+foreach(var l in items.Split('\n')){
+	var t=l.Trim().Split(',');
+	var i=int.Parse(t[0]);
+	pre[i]=t[1];
+	enam[i]=t[2];
+	fnam[i]=t[3];
+	kt[i]=float.Parse(t[4],System.Globalization.CultureInfo.InvariantCulture);
+	ky[i]=int.Parse(t[5]);
+	il[i]=int.Parse(t[6]);
+}
+fo=new int[]{0,6,1,2,3,4,5,7,8,9,10,11,12,13,14,15,16,17,18,19,20,21,22,23,24,25,26,27,28,29,30,31,32,33,34};
+nl=new int[50];
+for(var i=0;i<50;i++) nl[i]=i*i*20;
+vx=new int[]{0,1,0,-1};
+vz=new int[]{1,0,-1,0};
+al="abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNO";
+quee=new UnityScript.Lang.Array(String.Empty,"Quest 1\nBuy a Marigold in Menu > Store\nand place it in your garden.","Quest 2\nPlace another Marigold\nwith the + button.","Quest 3\nWater your garden:\nMenu > Watering.","Quest 4\nBees are coming!\nTap the garden to catch them.","Quest 5\nExpand your garden:\nMenu > Store > Land.","Quest 6");
+quej=new UnityScript.Lang.Array(String.Empty,"クエスト1\nメニュー > ショップでマリーゴールドを買って\nガーデンに植えましょう","クエスト2\n+ボタンでマリーゴールドを\nもう一つ植えましょう","クエスト3\nメニュー > お水で\nガーデンに水をあげましょう","クエスト4\nハチが飛んできます\nタップで捕まえましょう","クエスト5\nメニュー > ショップ > 土地で\nガーデンを広げましょう","クエスト6");
+m=new int[41,41];
+ag=new int[41,41];
+di=new int[41,41];
+ft=new float[41,41];
+lo=new string[41,41];
+for(var x=0;x<=40;x++) for(var z=0;z<=40;z++) lo[x,z]=String.Empty;
+qu=new int[7];
+inv=new string[10];
+fid=new string[100];
+for(var i=0;i<100;i++){ if(i<10) inv[i]=String.Empty; fid[i]=String.Empty; }
+vol=PlayerPrefs.GetFloat("vol",1);
+amb=PlayerPrefs.GetFloat("amb",0.7f);
+sun=PlayerPrefs.GetFloat("sun");
+bgm1.volume=vol;
+forest.volume=vol/5;
+qfin.volume=vol/5;
+water.volume=vol;
+coin3.volume=vol;
+light1.light.intensity=amb;
+newPos=Camera.main.orthographicSize;
+demo=1;
+fv=0.01f;
+put();
+}
+
+// One line an item: index, model name, English name, Japanese name, growth hours, price, unlock level.
+// Flowers are 1..34, decorations 501..539; 0 is the seedling, 499 the building site, 500 the border block.
+const string items=@"0,seed,Seedling,苗,0,0,0
+1,tulip,Tulip,チューリップ,0.0167,20,1
+2,daisy,Daisy,デイジー,0.05,30,1
+3,pansy,Pansy,パンジー,0.1,40,2
+4,poppy,Poppy,ポピー,0.25,50,2
+5,violet,Violet,スミレ,0.5,60,3
+6,marigold,Marigold,マリーゴールド,0.005,10,1
+7,cosmos,Cosmos,コスモス,1,80,3
+8,lily,Lily,ユリ,2,100,4
+9,rose,Rose,バラ,3,150,4
+10,sunflower,Sunflower,ヒマワリ,4,200,5
+11,iris,Iris,アヤメ,5,250,5
+12,camellia,Camellia,ツバキ,6,300,6
+13,hydrangea,Hydrangea,アジサイ,8,400,6
+14,lavender,Lavender,ラベンダー,10,500,7
+15,freesia,Freesia,フリージア,12,600,7
+16,dahlia,Dahlia,ダリア,0.75,350,8
+17,gerbera,Gerbera,ガーベラ,1.5,450,8
+18,carnation,Carnation,カーネーション,2.5,550,9
+19,orchid,Orchid,ラン,24,2000,10
+20,peony,Peony,シャクヤク,16,1200,10
+21,anemone,Anemone,アネモネ,0.2,150,11
+22,cyclamen,Cyclamen,シクラメン,3,700,11
+23,gardenia,Gardenia,クチナシ,4,800,12
+24,jasmine,Jasmine,ジャスミン,6,900,12
+25,lotus,Lotus,ハス,18,1600,13
+26,magnolia,Magnolia,モクレン,20,1800,14
+27,morningglory,Morning Glory,アサガオ,0.3,250,14
+28,narcissus,Narcissus,スイセン,0.4,300,15
+29,primrose,Primrose,サクラソウ,0.6,350,16
+30,snowdrop,Snowdrop,スノードロップ,0.008,100,17
+31,lupin,Lupin,ルピナス,8,1000,18
+32,zinnia,Zinnia,ジニア,1,400,19
+33,gladiolus,Gladiolus,グラジオラス,10,1300,20
+34,edelweiss,Edelweiss,エーデルワイス,48,5000,25
+499,site,Building site,工事中,0,0,0
+500,block,Border,境界,0,0,0
+501,bench,Bench,ベンチ,0.01,100,1
+502,bench2,Long Bench,長いベンチ,0.05,200,2
+503,well,Well,井戸,0.2,300,3
+504,wagon,Wagon,荷車,0.5,400,4
+505,tablew,Garden Table,ガーデンテーブル,0.1,250,2
+506,table,Table,テーブル,0.3,350,3
+507,rosearch,Rose Arch,バラのアーチ,1,600,5
+508,brunnen1,Fountain Well,噴水井戸,2,800,6
+509,brunnen2,Stone Well,石の井戸,3,1000,7
+510,fountain,Fountain,噴水,4,1500,8
+511,mill,Windmill,風車,8,3000,10
+512,house2,Cottage,コテージ,12,5000,12
+513,house2a,Red Cottage,赤いコテージ,12,6000,14
+514,fence,Fence,フェンス,0,40,1
+515,pot,Flower Pot,植木鉢,0,50,1
+516,lamp,Lamp,ランプ,0,80,2
+517,stone,Stone,石,0,30,1
+518,gnome,Garden Gnome,こびと,0,150,3
+519,birdhouse,Birdhouse,巣箱,0.02,200,4
+520,mailbox,Mailbox,郵便受け,0.02,250,4
+521,sign,Signpost,立て札,0,100,5
+522,barrel,Barrel,たる,0,120,5
+523,lantern,Lantern,灯ろう,0.1,300,6
+524,sundial,Sundial,日時計,0.2,400,6
+525,swing,Swing,ぶらんこ,0.5,600,7
+526,statue,Statue,像,1,900,8
+527,bell,Bell,鐘,0.3,500,9
+528,bush,Bush,茂み,0,100,9
+529,tree,Tree,木,1,700,10
+530,hedge,Hedge,生け垣,0,150,11
+531,pond,Pond,池,2,1200,12
+532,bridge,Bridge,橋,3,1500,13
+533,gate,Gate,門,2,1100,14
+534,chair,Chair,いす,0,200,15
+535,umbrella,Parasol,パラソル,0.1,350,16
+536,arbor,Arbor,あずまや,4,2500,17
+537,pergola,Pergola,パーゴラ,5,3000,18
+538,gazebo,Gazebo,ガゼボ,6,4000,20
+539,tower,Tower,塔,10,8000,25";
 }

@@ -50,8 +50,11 @@ public static class player{
 		input(false,false,p);
 	}
 
+	// Only what lies on the screen is shown and can be clicked.
+	static bool seen(Rect r){return r.x<Screen.width&&r.y<Screen.height&&r.x+r.width>0&&r.y+r.height>0;}
+
 	public static bool click(string label){
-		foreach(var c in GUI.drawn) if((c.text??"").Replace("\n"," ").StartsWith(label)){click(c.rect.x+c.rect.width/2,c.rect.y+c.rect.height/2);return true;}
+		foreach(var c in GUI.drawn) if(seen(c.rect)&&(c.text??"").Replace("\n"," ").StartsWith(label)){click(c.rect.x+c.rect.width/2,c.rect.y+c.rect.height/2);return true;}
 		Console.WriteLine("nothing drawn starts with "+label);
 		return false;
 	}
@@ -90,9 +93,13 @@ public static class player{
 	static string f(float v){return v.ToString("0.##",CultureInfo.InvariantCulture);}
 
 	public static void scene(){
-		foreach(var g in GameObject.all.Where(g=>g.active&&g.name.Contains("(Clone)"))){
-			var p=g.transform.position;var s=g.transform.localScale;
-			Console.WriteLine(g.name+" "+g.tag+" ("+f(p.x)+","+f(p.y)+","+f(p.z)+") scale "+f(s.x));
+		// Many objects of one name and tag, such as the border blocks, are counted on one line.
+		foreach(var k in GameObject.all.Where(g=>g.active&&g.name.Contains("(Clone)")).GroupBy(g=>g.name+" "+g.tag)){
+			if(k.Count()>8){Console.WriteLine(k.Key+" x"+k.Count());continue;}
+			foreach(var g in k){
+				var p=g.transform.position;var s=g.transform.localScale;
+				Console.WriteLine(k.Key+" ("+f(p.x)+","+f(p.y)+","+f(p.z)+") scale "+f(s.x));
+			}
 		}
 		foreach(var g in GameObject.all) foreach(var c in g.parts){
 			if(c is AudioSource a&&a.isPlaying) Console.WriteLine("sound "+g.name+" volume "+f(a.volume));
@@ -101,7 +108,7 @@ public static class player{
 	}
 
 	public static void show(){
-		foreach(var c in GUI.drawn) Console.WriteLine(c.kind+" "+f(c.rect.x)+" "+f(c.rect.y)+" "+f(c.rect.width)+" "+f(c.rect.height)+" "+(c.text??"").Replace("\n"," "));
+		foreach(var c in GUI.drawn) if(seen(c.rect)) Console.WriteLine(c.kind+" "+f(c.rect.x)+" "+f(c.rect.y)+" "+f(c.rect.width)+" "+f(c.rect.height)+" "+(c.text??"").Replace("\n"," "));
 		Console.WriteLine("--- time "+f(Time.time));
 	}
 

@@ -298,6 +298,7 @@ public virtual void comp () {
 
 	gp = gp+que*100;
 	xp = xp+que*10;
+	sv = 1;
 
 	// Each check sees the changes of the ones before it, so the highest active quest sets que.
 	if (qu[1]==1) {qu[1] = 2;que = 2;}

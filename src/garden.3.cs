@@ -351,6 +351,7 @@ public partial class garden : MonoBehaviour
 				// The close button's size scales with bv, which opening the menu resets to 0.01.
 				if (GUI.Button (new Rect (sw * 0.85f - sw * bv / 4, sh * 0.2f - sw * bv / 4, sw * bv / 2, sw * bv / 2), "x")) {
 					mn = 0;
+					mn2 = 0;
 				}
 				return;
 			}

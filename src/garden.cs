@@ -42,6 +42,7 @@ s=w.text+"&";
 print(s);
 gp=tka("gp");
 pp=tka("pp");
+sv=1;
 
 }
 

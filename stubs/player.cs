@@ -101,8 +101,11 @@ public static class player{
 				Console.WriteLine(k.Key+" ("+f(p.x)+","+f(p.y)+","+f(p.z)+") scale "+f(s.x));
 			}
 		}
+		var cam=Camera.main;
+		Console.WriteLine("camera ("+f(cam.transform.position.x)+","+f(cam.transform.position.y)+","+f(cam.transform.position.z)+") "+(cam.orthographic?"orthographic size "+f(cam.orthographicSize):"perspective"));
 		foreach(var g in GameObject.all) foreach(var c in g.parts){
 			if(c is AudioSource a&&a.isPlaying) Console.WriteLine("sound "+g.name+" volume "+f(a.volume));
+			if(c is Light li) Console.WriteLine("light "+g.name+" intensity "+f(li.intensity));
 			if(c is ParticleSystem ps&&ps.isPlaying) Console.WriteLine("particles "+g.name+" rate "+f(ps.emissionRate));
 		}
 	}

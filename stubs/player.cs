@@ -51,10 +51,12 @@ public static class player{
 	}
 
 	// Only what lies on the screen is shown and can be clicked.
-	static bool seen(Rect r){return r.x<Screen.width&&r.y<Screen.height&&r.x+r.width>0&&r.y+r.height>0;}
+	public static bool seen(Rect r){return r.x<Screen.width&&r.y<Screen.height&&r.x+r.width>0&&r.y+r.height>0;}
 
+	// A control whose whole text is the label comes before one whose text only starts with it.
 	public static bool click(string label){
-		foreach(var c in GUI.drawn) if(seen(c.rect)&&(c.text??"").Replace("\n"," ").StartsWith(label)){click(c.rect.x+c.rect.width/2,c.rect.y+c.rect.height/2);return true;}
+		var cs=GUI.drawn.Where(c=>seen(c.rect)).Select(c=>(c.rect,text:(c.text??"").Replace("\n"," "))).ToArray();
+		foreach(var c in cs.Where(c=>c.text==label).Concat(cs.Where(c=>c.text.StartsWith(label)))){click(c.rect.x+c.rect.width/2,c.rect.y+c.rect.height/2);return true;}
 		Console.WriteLine("nothing drawn starts with "+label);
 		return false;
 	}
@@ -85,6 +87,7 @@ public static class player{
 
 	public static void type(string text){
 		if(iPhoneKeyboard.open!=null){iPhoneKeyboard.open.done=true;iPhoneKeyboard.open.text=text;}
+		frame();
 		frame();
 	}
 

@@ -22,15 +22,24 @@ public class play{
 	}
 
 	public play(){
-		Environment.SetEnvironmentVariable("DEVICE_ID",Guid.NewGuid().ToString());
 		Environment.SetEnvironmentVariable("LANG","en_US.UTF-8");
 		PlayerPrefs.file=Path.GetTempFileName();
 		GoogleIAB.paid=false;
+		device(Guid.NewGuid().ToString("N"));
+	}
+
+	// The game started anew, as the device d.
+	public void device(string d){
+		Environment.SetEnvironmentVariable("DEVICE_ID",d);
 		g=example.scene(port);
 		player.frame();
 	}
 
 	public void click(string label){Assert.True(player.click(label));}
-	public static bool drawn(string text){return GUI.drawn.Any(c=>(c.text??"").Replace("\n"," ").StartsWith(text));}
+	public static bool drawn(string text){return GUI.drawn.Any(c=>player.seen(c.rect)&&(c.text??"").Replace("\n"," ").StartsWith(text));}
 	public void start(){click("Play");player.wait(1);}
+	public void menu(string item){click("Menu");player.wait(1);click(item);}
+	public void cell(int x,int z){var p=Camera.main.WorldToScreenPoint(new Vector3(x,0,z));player.click(p.x,Screen.height-p.y);}
+	// Buys the first flower of the store, the quest's marigold, at the cell in the middle of the view, (1, 1).
+	public void plant(){menu("Store");click("BUY");click("yes");}
 }

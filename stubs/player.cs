@@ -50,12 +50,14 @@ public static class player{
 		input(false,false,p);
 	}
 
-	// Only what lies on the screen is shown and can be clicked.
-	public static bool seen(Rect r){return r.x<Screen.width&&r.y<Screen.height&&r.x+r.width>0&&r.y+r.height>0;}
+	// What the last pass drew on the screen, line breaks read as spaces: only that is shown and can be clicked.
+	public static (string kind,Rect rect,string text)[] shown(){
+		return GUI.drawn.Where(c=>c.rect.x<Screen.width&&c.rect.y<Screen.height&&c.rect.x+c.rect.width>0&&c.rect.y+c.rect.height>0).Select(c=>(c.kind,c.rect,(c.text??"").Replace("\n"," "))).ToArray();
+	}
 
 	// A control whose whole text is the label comes before one whose text only starts with it.
 	public static bool click(string label){
-		var cs=GUI.drawn.Where(c=>seen(c.rect)).Select(c=>(c.rect,text:(c.text??"").Replace("\n"," "))).ToArray();
+		var cs=shown();
 		foreach(var c in cs.Where(c=>c.text==label).Concat(cs.Where(c=>c.text.StartsWith(label)))){click(c.rect.x+c.rect.width/2,c.rect.y+c.rect.height/2);return true;}
 		Console.WriteLine("nothing drawn starts with "+label);
 		return false;
@@ -114,7 +116,7 @@ public static class player{
 	}
 
 	public static void show(){
-		foreach(var c in GUI.drawn) if(seen(c.rect)) Console.WriteLine(c.kind+" "+f(c.rect.x)+" "+f(c.rect.y)+" "+f(c.rect.width)+" "+f(c.rect.height)+" "+(c.text??"").Replace("\n"," "));
+		foreach(var c in shown()) Console.WriteLine(c.kind+" "+f(c.rect.x)+" "+f(c.rect.y)+" "+f(c.rect.width)+" "+f(c.rect.height)+" "+c.text);
 		Console.WriteLine("--- time "+f(Time.time));
 	}
 

@@ -36,7 +36,7 @@ public class play{
 	}
 
 	public void click(string label){Assert.True(player.click(label));}
-	public static bool drawn(string text){return GUI.drawn.Any(c=>player.seen(c.rect)&&(c.text??"").Replace("\n"," ").StartsWith(text));}
+	public static bool drawn(string text){return player.shown().Any(c=>c.text.StartsWith(text));}
 	public void start(){click("Play");player.wait(1);}
 	public void menu(string item){click("Menu");player.wait(1);click(item);}
 	public void cell(int x,int z){var p=Camera.main.WorldToScreenPoint(new Vector3(x,0,z));player.click(p.x,Screen.height-p.y);}

@@ -196,22 +196,25 @@ public static class Input{
 
 public static class GUI{
 	public static GUISkin skin;
-	// What the pass drew, and the click of this frame (top-left origin) that the first control holding it takes.
+	// What the pass drew, and the click of this frame (top-left origin).
 	public static List<(string kind,Rect rect,string text)> drawn=new List<(string,Rect,string)>();
 	public static Vector2? click;
-	static bool hit(string kind,Rect r,string text){
-		drawn.Add((kind,r,text));
-		if(click==null||!r.Contains(click.Value)) return false;
-		return true;
+	// The first control whose rect holds the click takes it.
+	static Vector2? take(Rect r){
+		var c=click;
+		if(c==null||!r.Contains(c.Value)) return null;
+		click=null;
+		return c;
 	}
-	public static bool Button(Rect r,string text){var h=hit("Button",r,text);if(h) click=null;return h;}
+	public static bool Button(Rect r,string text){drawn.Add(("Button",r,text));return take(r)!=null;}
 	public static void Label(Rect r,string text){drawn.Add(("Label",r,text));}
 	public static void Label(Rect r,Texture t){drawn.Add(("Label",r,t?.name));}
 	public static void Box(Rect r,string text){drawn.Add(("Box",r,text));}
 	public static void DrawTexture(Rect r,Texture t){drawn.Add(("Texture",r,t?.name));}
 	public static float HorizontalSlider(Rect r,float v,float a,float b){
-		if(hit("Slider",r,"")){v=a+(b-a)*(click.Value.x-r.x)/r.width;click=null;}
-		drawn[drawn.Count-1]=("Slider",r,v.ToString("0.00",CultureInfo.InvariantCulture));
+		var c=take(r);
+		if(c!=null) v=a+(b-a)*(c.Value.x-r.x)/r.width;
+		drawn.Add(("Slider",r,v.ToString("0.00",CultureInfo.InvariantCulture)));
 		return v;
 	}
 }
@@ -228,7 +231,12 @@ public static class PlayerPrefs{
 		return d;
 	}
 	public static string GetString(string k){return all().TryGetValue(k,out var v)?v:"";}
-	public static void SetString(string k,string v){all()[k]=v;File.WriteAllLines(f,d.Select(p=>p.Key+"\t"+p.Value));}
+	// The file is written only when a value changes: the settings screen sets "r" every frame while it is open.
+	public static void SetString(string k,string v){
+		if(GetString(k)==v&&d.ContainsKey(k)) return;
+		d[k]=v;
+		File.WriteAllLines(f,d.Select(p=>p.Key+"\t"+p.Value));
+	}
 	public static float GetFloat(string k,float def=0){var v=GetString(k);return v==""?def:float.Parse(v,CultureInfo.InvariantCulture);}
 	public static void SetFloat(string k,float v){SetString(k,v.ToString(CultureInfo.InvariantCulture));}
 }

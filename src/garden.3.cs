@@ -338,10 +338,10 @@ public partial class garden : MonoBehaviour
 				// call does not send it again.
 				if (!String.IsNullOrEmpty (inp)) {
 					if (mn2 == 1) {
-						StartCoroutine (load ("idc=" + keyboard.text + "&la=" + la));
+						StartCoroutine (load ("idc=" + Uri.EscapeDataString (keyboard.text) + "&la=" + la));
 						ver = "Sending...";
 					} else {
-						StartCoroutine (load ("mc=" + id + "&inv=" + keyboard.text + "&la=" + la));
+						StartCoroutine (load ("mc=" + id + "&inv=" + Uri.EscapeDataString (keyboard.text) + "&la=" + la));
 						ver = "ID Searching...";
 					}
 					inp = string.Empty;

@@ -126,7 +126,7 @@ public class jobs:play{
 		var m=(int[,])g.m.Clone();
 		var di=(int[,])g.di.Clone();
 		var lo=(string[,])g.lo.Clone();
-		device(System.Environment.GetEnvironmentVariable("DEVICE_ID"));
+		restart();
 		start();
 		Assert.Equal(m,g.m);
 		Assert.Equal(di,g.di);
@@ -151,7 +151,7 @@ public class jobs:play{
 		click("YES");
 		Assert.StartsWith("Not enough gems",g.msd);
 		Assert.Equal(0,g.lk[4]);
-		device(System.Environment.GetEnvironmentVariable("DEVICE_ID"));
+		restart();
 		start();
 		Assert.Equal(1,g.lk[3]);
 	}
@@ -194,7 +194,7 @@ public class jobs:play{
 		player.wait(4);
 		Assert.Equal(99,g.wt);
 		Assert.False(g.rain.active);
-		device(System.Environment.GetEnvironmentVariable("DEVICE_ID"));
+		restart();
 		start();
 		Assert.Equal(99,g.wt);
 	}
@@ -232,7 +232,7 @@ public class jobs:play{
 		Assert.Equal(4,g.lv);
 		Assert.Equal(1,g.lk[8]);
 		Assert.Equal(0,g.lk[10]);
-		device(System.Environment.GetEnvironmentVariable("DEVICE_ID"));
+		restart();
 		start();
 		Assert.Equal(new[]{0,2,2,2,2,0,0},g.qu);
 		click("Quests");
@@ -263,7 +263,7 @@ public class jobs:play{
 		click("50 Gems");
 		player.wait(0.1f);
 		Assert.Equal(60,g.pp);
-		device(System.Environment.GetEnvironmentVariable("DEVICE_ID"));
+		restart();
 		start();
 		Assert.Equal(60,g.pp);
 	}
@@ -336,7 +336,7 @@ public class jobs:play{
 		click("OK");
 		var vol=g.vol;
 		var amb=g.amb;
-		device(System.Environment.GetEnvironmentVariable("DEVICE_ID"));
+		restart();
 		Assert.Equal(vol,g.vol);
 		Assert.Equal(amb,g.light1.light.intensity);
 		Assert.Equal(vol/5,g.forest.volume);
@@ -373,7 +373,7 @@ public class jobs:play{
 	[Fact]
 	public void japanese(){
 		System.Environment.SetEnvironmentVariable("LANG","ja_JP.UTF-8");
-		device(System.Environment.GetEnvironmentVariable("DEVICE_ID"));
+		restart();
 		start();
 		click("Quests");
 		Assert.StartsWith("クエスト1",g.err);

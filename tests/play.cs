@@ -35,6 +35,9 @@ public class play{
 		player.frame();
 	}
 
+	// The game started anew, as the same device.
+	public void restart(){device(Environment.GetEnvironmentVariable("DEVICE_ID"));}
+
 	public void click(string label){Assert.True(player.click(label));}
 	public static bool drawn(string text){return player.shown().Any(c=>c.text.StartsWith(text));}
 	public void start(){click("Play");player.wait(1);}

@@ -68,7 +68,7 @@ public partial class garden : MonoBehaviour
 						// x / 6 is integer division, so items 1-5 (gems) sit at 0.5 of the width
 						// and items 6-10 (coins) at 0.2. Rows repeat every five: x = 7 gives row
 						// (6 % 5) + 2 = 3, top at 0.3 of the height.
-						if (GUI.Button (new Rect (sw * (0.5f - x / 6 * 0.3f), sh * ((x - 1) % 5 + 2) * 0.1f, sw * 0.3f, sh * 0.1f), string.Empty + buy[x])) {
+						if (GUI.Button (new Rect (sw * (0.5f - x / 6 * 0.3f), sh * ((x - 1) % 5 + 2) * 0.1f, sw * 0.3f, sh * 0.1f), buy[x])) {
 							if (x == 1) {
 								GoogleIAB.purchaseProduct ("gar20");
 							}
@@ -123,7 +123,7 @@ public partial class garden : MonoBehaviour
 			// this dialog while pay is above zero.
 			if (msd!=string.Empty) {
 				GUI.Box (new Rect (sw * 0.2f, sh * 0.3f, sw * 0.6f, sh * 0.4f), string.Empty);
-				GUI.Label (new Rect (sw * 0.2f, sh * 0.3f, sw * 0.6f, sh * 0.4f), string.Empty + msd);
+				GUI.Label (new Rect (sw * 0.2f, sh * 0.3f, sw * 0.6f, sh * 0.4f), msd);
 				if (GUI.Button (new Rect (sw * 0.55f, sh * 0.7f, sw * 0.2f, sh * 0.1f), "Yes")) {
 					if (mn2 == 3) {
 						pay = 1;
@@ -149,12 +149,12 @@ public partial class garden : MonoBehaviour
 			}
 			// Notice box with a single OK; closing it also drops the selection and touch state.
 			if(err!=string.Empty){GUI.Box(new Rect(sw*0.2f,sh*0.3f,sw*0.6f,sh*0.4f),string.Empty);
-			GUI.Label(new Rect(sw*0.2f,sh*0.3f,sw*0.6f,sh*0.4f),string.Empty+err);
+			GUI.Label(new Rect(sw*0.2f,sh*0.3f,sw*0.6f,sh*0.4f),err);
 			if(GUI.Button(new Rect(sw*0.4f,sh*0.7f,sw*0.2f,sh*0.1f),"OK")){err=string.Empty;tch=0;sel=0;}return;}
 			// This box has no button, so it blocks the rest of the GUI until ver is emptied again.
 			if (ver != string.Empty) {
 				GUI.Box (new Rect (sw * 0.2f, sh * 0.3f, sw * 0.6f, sh * 0.4f), string.Empty);
-				GUI.Label (new Rect (sw * 0.2f, sh * 0.3f, sw * 0.6f, sh * 0.4f), string.Empty + ver);
+				GUI.Label (new Rect (sw * 0.2f, sh * 0.3f, sw * 0.6f, sh * 0.4f), ver);
 				return;
 			}
 			// Up to ten pending invites, one row per slot, stacked 0.1 of the height apart. There
@@ -189,7 +189,7 @@ public partial class garden : MonoBehaviour
 				GUI.skin= skin2;
 				GUI.Box (new Rect (sw * 0.3f, sh * 0.3f, sw * 0.4f, sh * 0.4f), string.Empty);
 				GUI.skin = skin;
-				GUI.Label (new Rect (sw * 0.3f, sh * 0.3f, sw * 0.4f, sh * 0.4f), string.Empty + ans);
+				GUI.Label (new Rect (sw * 0.3f, sh * 0.3f, sw * 0.4f, sh * 0.4f), ans);
 				if (GUI.Button (new Rect (sw * 0.52f, sh * 0.7f, sw * 0.15f, sh * 0.1f), "YES")) {
 					// With too few gems this becomes the mn2 = 3 dialog, which leads to the gem
 					// store. unl stays set, so the unlock prompt returns once that closes.
@@ -239,7 +239,7 @@ public partial class garden : MonoBehaviour
 				GUI.skin= skin2;
 				GUI.Box (new Rect (sw * 0.3f, sh * 0.3f, sw * 0.4f, sh * 0.4f), string.Empty);
 				GUI.skin = skin;
-				GUI.Label (new Rect (sw * 0.3f, sh * 0.3f, sw * 0.4f, sh * 0.4f), string.Empty + ans);
+				GUI.Label (new Rect (sw * 0.3f, sh * 0.3f, sw * 0.4f, sh * 0.4f), ans);
 				if (GUI.Button (new Rect (sw * 0.52f, sh * 0.7f, sw * 0.15f, sh * 0.1f), "YES")) {
 					if (zen > pp) {
 						if (jp == 0) {
@@ -425,7 +425,7 @@ public partial class garden : MonoBehaviour
 				// the view.
 				if (que == 2) {
 					fll = 6;
-					((Component)fl [fll]).transform.position = new Vector3 (1, 0, 1);
+					fl [fll].transform.position = new Vector3 (1, 0, 1);
 					tap (new Vector3 (sw * 0.5f, sh * 0.4f, 0));
 				}
 				if (que == 4) {
@@ -494,7 +494,7 @@ public partial class garden : MonoBehaviour
 						mx2 = mx;
 						mz2 = mz;
 						flm (mx, mz);
-						Instantiate ((UnityEngine.Object)red, new Vector3 (mx, 0.01f, mz), ((Component)red).transform.rotation);
+						Instantiate (red, new Vector3 (mx, 0.01f, mz), red.transform.rotation);
 					}
 				}
 				if (fll > 0) {
@@ -557,7 +557,7 @@ public partial class garden : MonoBehaviour
 				} else {
 					lab = "Watering";
 				}
-				if (GUI.Button (new Rect (sw * 0.3f - sw * bv / 2, sh * 0.4f - sw * bv / 2, sw * bv, sw * bv), string.Empty + lab)) {
+				if (GUI.Button (new Rect (sw * 0.3f - sw * bv / 2, sh * 0.4f - sw * bv / 2, sw * bv, sw * bv), lab)) {
 					water.Play ();
 					rain.SetActiveRecursively (true);
 					raind.SetActiveRecursively (true);
@@ -572,7 +572,7 @@ public partial class garden : MonoBehaviour
 				} else {
 					lab = "Store";
 				}
-				if (gst == string.Empty && GUI.Button (new Rect (sw * 0.5f - sw * bv / 2, sh * 0.4f - sw * bv / 2, sw * bv, sw * bv), string.Empty + lab)) {
+				if (gst == string.Empty && GUI.Button (new Rect (sw * 0.5f - sw * bv / 2, sh * 0.4f - sw * bv / 2, sw * bv, sw * bv), lab)) {
 					mn = 3;
 					d = 0;
 					d2 = 0;
@@ -592,7 +592,7 @@ public partial class garden : MonoBehaviour
 				if (gst == string.Empty) {
 					GUI.Label (new Rect (sw * 0.7f - sw * bv / 2, sh * 0.4f - sw * bv / 2, sw * bv, sw * bv), grey);
 					GUI.skin = skin;
-					GUI.Label (new Rect (sw * 0.7f - sw * 0.08f, sh * 0.4f - sw * 0.08f, sw * 0.16f, sw * 0.16f), string.Empty + lab);
+					GUI.Label (new Rect (sw * 0.7f - sw * 0.08f, sh * 0.4f - sw * 0.08f, sw * 0.16f, sw * 0.16f), lab);
 					GUI.skin = skin2;
 				}
 				if (jp != 0) {
@@ -600,7 +600,7 @@ public partial class garden : MonoBehaviour
 				} else {
 					lab = "Buy\nCoins\n&Gems";
 				}
-				if (gst == string.Empty && GUI.Button (new Rect (sw * 0.3f - sw * bv / 2, sh * 0.7f - sw * bv / 2, sw * bv, sw * bv), string.Empty + lab)) {
+				if (gst == string.Empty && GUI.Button (new Rect (sw * 0.3f - sw * bv / 2, sh * 0.7f - sw * bv / 2, sw * bv, sw * bv), lab)) {
 					pay = 1;
 				}
 				if (jp != 0) {
@@ -608,7 +608,7 @@ public partial class garden : MonoBehaviour
 				} else {
 					lab = "Social";
 				}
-				if (gst == string.Empty && GUI.Button (new Rect (sw * 0.5f - sw * bv / 2, sh * 0.7f - sw * bv / 2, sw * bv, sw * bv), string.Empty + lab)) {
+				if (gst == string.Empty && GUI.Button (new Rect (sw * 0.5f - sw * bv / 2, sh * 0.7f - sw * bv / 2, sw * bv, sw * bv), lab)) {
 					mn = 4;
 				}
 				if (jp != 0) {
@@ -616,7 +616,7 @@ public partial class garden : MonoBehaviour
 				} else {
 					lab = "Settings";
 				}
-				if (gst == string.Empty && GUI.Button (new Rect (sw * 0.7f - sw * bv / 2, sh * 0.7f - sw * bv / 2, sw * bv, sw * bv), string.Empty + lab)) {
+				if (gst == string.Empty && GUI.Button (new Rect (sw * 0.7f - sw * bv / 2, sh * 0.7f - sw * bv / 2, sw * bv, sw * bv), lab)) {
 					tch = 1;
 					mn = 7;
 				}
@@ -638,7 +638,7 @@ public partial class garden : MonoBehaviour
 				} else {
 					lab = "Flower";
 				}
-				if (GUI.Button (new Rect (sw * 0.03f, sh * 0.35f, sw * 0.1f, sw * 0.1f), string.Empty + lab)) {
+				if (GUI.Button (new Rect (sw * 0.03f, sh * 0.35f, sw * 0.1f, sw * 0.1f), lab)) {
 					fs = 0;
 					fe =35;
 				}
@@ -647,7 +647,7 @@ public partial class garden : MonoBehaviour
 				} else {
 					lab = "Deco";
 				}
-				if (GUI.Button (new Rect (sw * 0.03f, sh * 0.5f, sw * 0.1f, sw * 0.1f), string.Empty + lab)) {
+				if (GUI.Button (new Rect (sw * 0.03f, sh * 0.5f, sw * 0.1f, sw * 0.1f), lab)) {
 					fs = 500;
 					fe =40;
 				}
@@ -656,7 +656,7 @@ public partial class garden : MonoBehaviour
 				} else {
 					lab = "Land";
 				}
-				if (GUI.Button (new Rect (sw * 0.03f, sh * 0.65f, sw * 0.1f, sw * 0.1f), string.Empty + lab)) {
+				if (GUI.Button (new Rect (sw * 0.03f, sh * 0.65f, sw * 0.1f, sw * 0.1f), lab)) {
 					fs = 999;
 					fe = 0;
 				}
@@ -677,7 +677,7 @@ public partial class garden : MonoBehaviour
 						// purchase adds 2 to max, and the check at 20 stops further growth.
 						if (lv >= max * 2 - 4) {
 							if (jp != 0) {
-								lab = string.Empty + yy + "コインでガーデンを\n2マス拡張しますか？";
+								lab = yy + "コインでガーデンを\n2マス拡張しますか？";
 							} else {
 								lab = "Expand your garden for " + yy + "coins?";
 							}
@@ -757,9 +757,9 @@ public partial class garden : MonoBehaviour
 						GUI.DrawTexture (new Rect (sw * 0.448f, sh * x / 3 + sh * 0.1f + by + vy, sw * 0.025f, sw * 0.025f), gold);
 						GUI.DrawTexture (new Rect (sw * 0.448f, sh * x / 3 + sh * 0.15f + by + vy, sw * 0.025f, sw * 0.025f), gold);
 						if (jp != 0) {
-							GUI.Label (new Rect (sw * 0.4f, sh * x / 3 + by + vy + sh * 0.05f, sw * 0.6f, sh * 0.32f), string.Empty + fnam [fs + ff]);
+							GUI.Label (new Rect (sw * 0.4f, sh * x / 3 + by + vy + sh * 0.05f, sw * 0.6f, sh * 0.32f), fnam [fs + ff]);
 						} else {
-							GUI.Label (new Rect (sw * 0.4f, sh * x / 3 + by + vy + sh * 0.05f, sw * 0.6f, sh * 0.32f), string.Empty + enam [fs + ff]);
+							GUI.Label (new Rect (sw * 0.4f, sh * x / 3 + by + vy + sh * 0.05f, sw * 0.6f, sh * 0.32f), enam [fs + ff]);
 						}
 						if (lk [fs + ff] > 0) {
 							if (GUI.Button (new Rect (sw * 0.65f, sh * x / 3 + by + vy + sh * 0.13f, sw * 0.1f, sw * 0.1f), "BUY")) {

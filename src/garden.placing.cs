@@ -209,7 +209,7 @@ public virtual int tk () {
 	else {
 		// Reads and removes the token before the first underscore; "12_ab_" gives 12 and leaves
 		// "ab_".
-		var i = s.IndexOf("_"[0]);
+		var i = s.IndexOf('_');
 		if (i<0) {back = 0;}
 		else {
 			var s2 = s.Substring(0,i);
@@ -231,12 +231,11 @@ public virtual string tks () {
 
 	if (s=="") {back = "";}
 	else {
-		var i = s.IndexOf("_"[0]);
+		var i = s.IndexOf('_');
 		if (i<0) {back = "";}
 		else {
-			var back2 = s.Substring(0,i);
+			back = s.Substring(0,i);
 			s = s.Substring(i+1);
-			back = back2;
 		}
 	}
 
@@ -254,7 +253,7 @@ int back;
 		// "&" ends in 0.
 		var s2 = s.Substring(s.IndexOf(pa)+pa.Length+1);
 		
-		try              {back = UnityBuiltins.parseInt(s2.Substring(0,s2.IndexOf("&"[0])));}
+		try              {back = UnityBuiltins.parseInt(s2.Substring(0,s2.IndexOf('&')));}
 		catch (System.Exception) {back = 0;}
 		
   		}
@@ -271,7 +270,7 @@ string back;
 	else {
 		var s2 = s.Substring(s.IndexOf(pa)+pa.Length+1);
 		
-		try              {back = s2.Substring(0,s2.IndexOf("&"[0]));}
+		try              {back = s2.Substring(0,s2.IndexOf('&'));}
 		catch (System.Exception) {back = "";}
 		
   		}

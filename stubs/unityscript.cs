@@ -8,9 +8,9 @@ public class Array{
 	public object this[int i]{get{return l[i];}set{l[i]=value;}}
 	public void Add(object o){l.Add(o);}
 }
-}
 
 public static class UnityBuiltins{
 	// Throws on a non-number; the callers catch it.
 	public static int parseInt(string s){return int.Parse(s);}
+}
 }

@@ -200,16 +200,16 @@ if(fv!=0.1f) fv+=Time.deltaTime/10;
 if(fv > 0.1f) fv=0.1f;
 }
 
-GameObject[] x= GameObject.FindGameObjectsWithTag("flower");
+GameObject[] obj= GameObject.FindGameObjectsWithTag("flower");
 var y=0;
 float tilt;
 int flo;
-while(y< x.Length ){//風に揺れる
+while(y< obj.Length ){//風に揺れる
 	tilt=Mathf.Sin(y + Time.time * 5)/100+((99-wt)/150);
 
-		var Q3=x[y].transform.rotation;
+		var Q3=obj[y].transform.rotation;
 		Q3.x=tilt;
-		x[y].transform.rotation=Q3;
+		obj[y].transform.rotation=Q3;
 
 y++;
 }
@@ -241,19 +241,19 @@ GameObject.Find("Flower_"+xx+"_"+z+"(Clone)").transform.localScale = new Vector3
 	}
 }//グロウ
 
-x= GameObject.FindGameObjectsWithTag("spr");
+obj= GameObject.FindGameObjectsWithTag("spr");
 y=0;
-while(y< x.Length ){
+while(y< obj.Length ){
 	tilt=(99-wt)/240;//萎える？
 
-		var Q=x[y].transform.rotation;
+		var Q=obj[y].transform.rotation;
 		Q.x=tilt;
-		x[y].transform.rotation=Q;
+		obj[y].transform.rotation=Q;
 
 		tilt=Mathf.Sin(y + Time.time * 5)/20;//風に揺れる
-		Q=x[y].transform.rotation;
+		Q=obj[y].transform.rotation;
 		Q.y=tilt;
-		x[y].transform.rotation=Q;
+		obj[y].transform.rotation=Q;
 y++;
 }
 
@@ -485,27 +485,27 @@ if(sv > 0){
 	StartCoroutine(save());
 }}}
 public virtual void clear(){
-		var x = GameObject.FindGameObjectsWithTag("no");
-		for(var y=0;y<x.Length;y++) Destroy(x[y]);
+		var obj = GameObject.FindGameObjectsWithTag("no");
+		for(var y=0;y<obj.Length;y++) Destroy(obj[y]);
 }
 
 public virtual void clearall(){
-		var x = GameObject.FindGameObjectsWithTag("flower");
+		var obj = GameObject.FindGameObjectsWithTag("flower");
 		var y=0;
-		while(y< x.Length){
-			if(x[y].name.IndexOf("Clone")>= 0) Destroy(x[y]);
+		while(y< obj.Length){
+			if(obj[y].name.IndexOf("Clone")>= 0) Destroy(obj[y]);
 			y++;
 		}
-		x = GameObject.FindGameObjectsWithTag("obj");
+		obj = GameObject.FindGameObjectsWithTag("obj");
 		y=0;
-		while(y< x.Length){
-			if(x[y].name.IndexOf("Clone")>= 0) Destroy(x[y]);
+		while(y< obj.Length){
+			if(obj[y].name.IndexOf("Clone")>= 0) Destroy(obj[y]);
 			y++;
 		}
-		x = GameObject.FindGameObjectsWithTag("other");
+		obj = GameObject.FindGameObjectsWithTag("other");
 		y=0;
-		while(y< x.Length){
-			if(x[y].name.IndexOf("Clone")>= 0) Destroy(x[y]);
+		while(y< obj.Length){
+			if(obj[y].name.IndexOf("Clone")>= 0) Destroy(obj[y]);
 			y++;
 		}
 
@@ -518,13 +518,13 @@ public virtual void clearall(){
 	}}
 }
 public virtual void clearp(){
-		var x = GameObject.FindGameObjectsWithTag("plane");
-		for(var y=0;y<x.Length;y++) Destroy(x[y]);
+		var obj = GameObject.FindGameObjectsWithTag("plane");
+		for(var y=0;y<obj.Length;y++) Destroy(obj[y]);
 }
 public virtual void tap(Vector3 mo){
 		//2Dを3D座標に
 		Ray ray2 = Camera.main.ScreenPointToRay(mo);
-		string x;
+		string code;
 		if (Physics.Raycast(ray2, out hit, 100)){
 			print("hit:"+hit.point.x+","+hit.point.y+","+hit.point.z);
 			if(flt==0 || flt == 500)clearp();
@@ -539,10 +539,10 @@ public virtual void tap(Vector3 mo){
 				print("sel:"+mx+","+mz);
 				sel=m[mx+20 , mz+20];
 				if(sel > 500){
-					x=lo[mx+20 , mz+20];
-					print("obj:"+x);
-					mx = al.IndexOf(x.Substring(0,1))-20;
-					mz = al.IndexOf(x.Substring(1,1))-20;
+					code=lo[mx+20 , mz+20];
+					print("obj:"+code);
+					mx = al.IndexOf(code.Substring(0,1))-20;
+					mz = al.IndexOf(code.Substring(1,1))-20;
 					print("obj:"+mx+","+mz);
 				
 				}

@@ -773,11 +773,11 @@ public partial class garden : MonoBehaviour
 							if (qu [1] == 1 && x == 1) {
 								// The quest arrow is clamped to 0.9 of the height so it stays on
 								// screen when the first row is scrolled down.
-								float tmpf = sh * x / 3 + by + vy + sh * 0.03f;
-								if (tmpf > sh * 0.9f) {
-									tmpf = sh * 0.9f;
+								float top = sh * x / 3 + by + vy + sh * 0.03f;
+								if (top > sh * 0.9f) {
+									top = sh * 0.9f;
 								}
-								GUI.DrawTexture (new Rect (sw * 0.65f, tmpf - Time.time * 50 % 20, sw * 0.1f, sw * 0.1f), ar1);
+								GUI.DrawTexture (new Rect (sw * 0.65f, top - Time.time * 50 % 20, sw * 0.1f, sw * 0.1f), ar1);
 							}
 						} else {
 							GUI.skin = skin;

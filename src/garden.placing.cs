@@ -161,19 +161,19 @@ if (m[xx+20,zz+20]>500) {
 
 m[xx+20,zz+20] = 0;
 
-GameObject[] b;
+GameObject[] obj;
 
-b = GameObject.FindGameObjectsWithTag("flower");
+obj = GameObject.FindGameObjectsWithTag("flower");
 
-for (var b2=0;b2<b.Length;b2++) {if (b[b2].name.IndexOf("Clone")>=0) {if (b[b2].transform.position.x==xx) {if (b[b2].transform.position.z==zz) {Object.Destroy(b[b2]); };}}}
+for (var b2=0;b2<obj.Length;b2++) {if (obj[b2].name.IndexOf("Clone")>=0) {if (obj[b2].transform.position.x==xx) {if (obj[b2].transform.position.z==zz) {Object.Destroy(obj[b2]); };}}}
 
-b = GameObject.FindGameObjectsWithTag("obj");
+obj = GameObject.FindGameObjectsWithTag("obj");
 
-for (var b3=0;b3<b.Length;b3++) {if (b[b3].name.IndexOf("Clone")>=0) {if (b[b3].transform.position.x==xx) {if (b[b3].transform.position.z==zz) {Object.Destroy(b[b3]); };}}}
+for (var b3=0;b3<obj.Length;b3++) {if (obj[b3].name.IndexOf("Clone")>=0) {if (obj[b3].transform.position.x==xx) {if (obj[b3].transform.position.z==zz) {Object.Destroy(obj[b3]); };}}}
 
-b = GameObject.FindGameObjectsWithTag("other");
+obj = GameObject.FindGameObjectsWithTag("other");
 
-for (var b4=0;b4<b.Length;b4++) {if (b[b4].name.IndexOf("Clone")>=0) {if (b[b4].transform.position.x==xx) {if (b[b4].transform.position.z==zz) {Object.Destroy(b[b4]); };}}}
+for (var b4=0;b4<obj.Length;b4++) {if (obj[b4].name.IndexOf("Clone")>=0) {if (obj[b4].transform.position.x==xx) {if (obj[b4].transform.position.z==zz) {Object.Destroy(obj[b4]); };}}}
 
 }
 

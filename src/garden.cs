@@ -59,11 +59,11 @@ if(e!=String.Empty) err=e;
 id=tks();
 idc=tk();
 var n=tk();
-for(var i=0;i<10;i++) inv[i]=String.Empty;
-for(var i=0;i<n;i++){ e=tks(); if(i<10) inv[i]=e; }
+for(var i=0;i<inv.Length;i++) inv[i]=String.Empty;
+for(var i=0;i<n;i++){ e=tks(); if(i<inv.Length) inv[i]=e; }
 n=tk();
-for(var i=0;i<100;i++) fid[i]=String.Empty;
-for(var i=0;i<n;i++){ e=tks(); if(i<100) fid[i]=e; }
+for(var i=0;i<fid.Length;i++) fid[i]=String.Empty;
+for(var i=0;i<n;i++){ e=tks(); if(i<fid.Length) fid[i]=e; }
 if(q.IndexOf("ini")>=0){
 	gst=tks();
 	gp=tk();
@@ -633,7 +633,7 @@ foreach(var l in items.Split('\n')){
 }
 fo=new int[]{0,6,1,2,3,4,5,7,8,9,10,11,12,13,14,15,16,17,18,19,20,21,22,23,24,25,26,27,28,29,30,31,32,33,34};
 nl=new int[50];
-for(var i=0;i<50;i++) nl[i]=i*i*20;
+for(var i=0;i<nl.Length;i++) nl[i]=i*i*20;
 vx=new int[]{0,1,0,-1};
 vz=new int[]{1,0,-1,0};
 al="abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNO";
@@ -648,7 +648,7 @@ for(var x=0;x<=40;x++) for(var z=0;z<=40;z++) lo[x,z]=String.Empty;
 qu=new int[7];
 inv=new string[10];
 fid=new string[100];
-for(var i=0;i<100;i++){ if(i<10) inv[i]=String.Empty; fid[i]=String.Empty; }
+for(var i=0;i<fid.Length;i++){ if(i<inv.Length) inv[i]=String.Empty; fid[i]=String.Empty; }
 vol=PlayerPrefs.GetFloat("vol",1);
 amb=PlayerPrefs.GetFloat("amb",0.7f);
 sun=PlayerPrefs.GetFloat("sun");

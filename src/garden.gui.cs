@@ -159,7 +159,7 @@ public partial class garden : MonoBehaviour
 			}
 			// Up to ten pending invites, one row per slot, stacked 0.1 of the height apart. There
 			// is no return here, so the rows overlay the normal screen.
-			for (int x = 0; x<10; x++) {
+			for (int x = 0; x<inv.Length; x++) {
 			if (inv [x] != string.Empty) {
 						if (jp == 0) {
 								GUI.Box (new Rect (sw * 0.3f, sh * 0.3f + x * sh * 0.1f, sw * 0.38f, sh * 0.1f), inv [x] + " invited you.");
@@ -316,7 +316,7 @@ public partial class garden : MonoBehaviour
 					mn2 = 2;
 					keyboard = iPhoneKeyboard.Open (string.Empty);
 				}
-				for (int i = 0; i<=99; i++) {
+				for (int i = 0; i<fid.Length; i++) {
 					if (fid [i] != string.Empty) {
 						if (GUI.Button (new Rect (sw * 0.3f, sh * 0.3f + i * sh * 0.1f, sw * 0.3f, sh * 0.1f), fid [i] + "  Visit")) {
 							pn = 1;
